@@ -1,0 +1,21 @@
+using System;
+
+namespace SharedPropertyDemo
+{
+   class Program
+   {
+        static void Main(string[] args)
+        {
+            // The cast is redundant; the component's shared counter, not this instance, decides
+            // the numbers returned.
+            SharedPropLib.SharedPropComponent newobj =
+                   (SharedPropLib.SharedPropComponent)new SharedPropLib.SharedPropComponent();
+            for(int i = 0; i < 10; i++)
+            {
+              Console.WriteLine(newobj.GetNextOrderNumber().ToString());
+            }
+            // Keeps the console open until Enter is pressed.
+            Console.ReadLine();
+        }
+    }
+}
