@@ -6,7 +6,7 @@ namespace ImperativeSecurity
     {
         static void Main(string[] args)
         {
-            Class1 c1 = new Class1();
+            HelloWorldWriter c1 = new HelloWorldWriter();
             // No try/catch here, so any exception from CreateFile ends Main.
             c1.CreateFile();
         }

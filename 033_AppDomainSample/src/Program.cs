@@ -22,8 +22,8 @@ namespace AppDomainSample
 
             // Load an Assembly and Create an Instance of a Class into the
             // worker domain.
-            SecondaryCode.Class1 sc = (SecondaryCode.Class1)appDomain.CreateInstanceFromAndUnwrap("SecondaryCode.dll",
-                "SecondaryCode.Class1");
+            SecondaryCode.AppDomainWorker sc = (SecondaryCode.AppDomainWorker)appDomain.CreateInstanceFromAndUnwrap("SecondaryCode.dll",
+                "SecondaryCode.AppDomainWorker");
 
             // Must run before the Unload below, because unloading discards the worker domain and
             // everything loaded into it, including the value set under THEVALUE.

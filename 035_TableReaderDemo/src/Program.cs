@@ -14,7 +14,7 @@ namespace TableReaderDemo
             // First step is to create a DataTable.
             DataTable table = new DataTable("Customers");
             // and call ReadXml.
-            table.ReadXml(@"..\..\..\..\TableXml\TableXml\bin\debug\Customers.xml");
+            table.ReadXml(@"..\..\..\..\060_TableXml\bin\Debug\net48\Customers.xml");
             // Second step is to create the DataTableReader.
             DataTableReader reader = table.CreateDataReader();
             // Third step, is to read the data.

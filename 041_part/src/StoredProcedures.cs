@@ -3,7 +3,7 @@ using System.Data.SqlClient;
 using Microsoft.SqlServer.Server;
 
 
-public class StoredProcedures {
+public partial class StoredProcedures {
 
   [SqlProcedure]
   public static void RadarScan(int objectID, int scanRadius) {

@@ -2,7 +2,7 @@ using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using Microsoft.SqlServer.Server;
 
-public class StoredProcedures
+public partial class StoredProcedures
 {
 	[Microsoft.SqlServer.Server.SqlProcedure]
 	public static void TestProcedure(out SqlString outVal)
