@@ -20,7 +20,7 @@ namespace SqlStatistics
 
             // RetrieveStatistics returns a snapshot taken at this point, so later activity on the
             // connection is not reflected in MyStat.
-            Hashtable MyStat = (Hashtable)cn.RetrieveStatistics();  //检索连接统计信息
+            Hashtable MyStat = new Hashtable(cn.RetrieveStatistics());  //检索连接统计信息
             foreach (string key in MyStat.Keys)
             {
                 Console.WriteLine("{0} : {1}", key, MyStat[key]);
