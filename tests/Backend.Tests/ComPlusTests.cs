@@ -51,7 +51,8 @@ namespace Backend.Tests
         public void ComSampleSavesTheTextThroughWord()
         {
             string file = Harness.Output("021_ComSample", "C:/output.doc");
-            File.Delete(file);
+            if (File.Exists(file))
+                File.Delete(file);
             Assert.DoesNotContain("Failed", Harness.Run("021_ComSample"));
             Assert.Equal("COM InterOp Using Primary InterOp Assemblies is Easy!", File.ReadAllText(file));
         }
