@@ -17,9 +17,8 @@ namespace SqlServerStandIn
         {
             new Regex(@"\bDELETE\s+(?!FROM\b)", RegexOptions.IgnoreCase),
             new Regex(@"\bmaster\.(dbo)?\.sysdatabases\b", RegexOptions.IgnoreCase),
-            new Regex(@"\bN'", RegexOptions.None),
         };
-        static readonly string[] Replacements = { "DELETE FROM ", "sysdatabases", "'" };
+        static readonly string[] Replacements = { "DELETE FROM ", "sysdatabases" };
 
         static long transactionCounter;
 
