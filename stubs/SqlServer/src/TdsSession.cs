@@ -248,10 +248,7 @@ namespace SqlServerStandIn
             string database = Field(login, 68);
             if (database.Length > 0 && !database.Equals(Program.DatabaseName, StringComparison.OrdinalIgnoreCase))
             {
-                TokenWriter refusal = new TokenWriter();
-                refusal.Error(4060, "Cannot open database \"" + database + "\" requested by the login. The login failed.", 11);
-                refusal.Done(0xFD, 0x02, 0, 0);
-                Send(refusal.ToArray(), 0);
+                Refuse(4060, "Cannot open database \"" + database + "\" requested by the login. The login failed.", 11);
                 return false;
             }
             Console.WriteLine("Login: {0}{1}", user, marsRequested ? " (MARS)" : "");
@@ -264,6 +261,15 @@ namespace SqlServerStandIn
             w.Done(0xFD, 0, 0, 0);
             Send(w.ToArray(), 0);
             return true;
+        }
+
+        /// <summary>Answers a login with an error and a DONE that reports it.</summary>
+        void Refuse(int number, string message, byte severity)
+        {
+            TokenWriter w = new TokenWriter();
+            w.Error(number, message, severity);
+            w.Done(0xFD, 0x02, 0, 0);
+            Send(w.ToArray(), 0);
         }
 
         /// <summary>
@@ -288,10 +294,7 @@ namespace SqlServerStandIn
                     if (status != NegotiateAuthenticationStatusCode.ContinueNeeded)
                     {
                         Console.WriteLine("Windows sign-in failed: {0}", status);
-                        TokenWriter refusal = new TokenWriter();
-                        refusal.Error(18452, "Login failed. The login is from an untrusted domain and cannot be used with Integrated authentication.", 14);
-                        refusal.Done(0xFD, 0x02, 0, 0);
-                        Send(refusal.ToArray(), 0);
+                        Refuse(18452, "Login failed. The login is from an untrusted domain and cannot be used with Integrated authentication.", 14);
                         return null;
                     }
                     TokenWriter w = new TokenWriter();
