@@ -35,11 +35,11 @@ namespace TableXml
             if (newCust == string.Empty)
                 return;
 
-            // Very Basic Parsing for "John Doe"
+            // Very Basic Parsing for "John Doe"; a single word leaves the last name empty
             string[] data = newCust.Split(' ');
 
             // Just chaining
-            dt.Rows.Add(dt.Rows.Count + 1, data[0], data[1]);
+            dt.Rows.Add(dt.Rows.Count + 1, data[0], data.Length > 1 ? data[1] : string.Empty);
 
 
             // WriteSchema stores the column types in the file, so the next run's ReadXml rebuilds

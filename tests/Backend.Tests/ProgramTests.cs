@@ -178,11 +178,13 @@ namespace Backend.Tests
         {
             File.Delete(Harness.Output("060_TableXml", "Customers.xml"));
             Harness.Run("060_TableXml", "John Doe\n\n");
+            Harness.Run("060_TableXml", "Cher\n\n");
             string output = Harness.Run("060_TableXml", "\n");
-            Assert.Contains("3 Customers Found", output);
+            Assert.Contains("4 Customers Found", output);
             Assert.Contains("[1] Jane Roe", output);
             Assert.Contains("[3] John Doe", output);
-            Assert.Contains("3 Customers Found", Harness.Run("060_TableXml", "\n"));
+            Assert.Contains("[4] Cher \n", output);
+            Assert.Contains("4 Customers Found", Harness.Run("060_TableXml", "\n"));
         }
 
         [Fact]
