@@ -16,7 +16,9 @@ namespace SchemaValidation
             document.Load("..\\..\\..\\..\\items.xml");
             // Schema syntax errors go to OnSchemaValidate instead of throwing, so validation
             // continues with whatever schema was read.
-            XmlSchema itemsSchema = XmlSchema.Read(new FileStream("..\\..\\..\\..\\items.xsd", FileMode.Open), OnSchemaValidate);
+            FileStream schemaStream = new FileStream("..\\..\\..\\..\\items.xsd", FileMode.Open);
+            XmlSchema itemsSchema = XmlSchema.Read(schemaStream, OnSchemaValidate);
+            schemaStream.Close();
             document.Schemas.Add(itemsSchema);
             // Each validation error is reported through OnValidate rather than thrown, so every
             // problem gets printed.

@@ -25,6 +25,7 @@ namespace SqlStatistics
             {
                 Console.WriteLine("{0} : {1}", key, MyStat[key]);
             }
+            cn.Close();
             Console.ReadLine();
         }
     }

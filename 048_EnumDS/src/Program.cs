@@ -47,6 +47,7 @@ namespace EnumDS
                 // if you don't know yet the factory you are going to use
                 // to get the enumerator from.
             }
+            connection.Close();
             // Keeps the console window open until Enter is pressed.
             Console.ReadLine();
         }

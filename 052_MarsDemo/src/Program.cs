@@ -31,6 +31,7 @@ namespace MarsDemo
             }
             reader2.Close();
             reader1.Close();
+            conn.Close();
             Console.ReadLine();
         }
     }
