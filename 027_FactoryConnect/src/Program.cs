@@ -9,18 +9,18 @@ namespace FactoryConnect
 
         static void Main(string[] args)
         {
-            DbProviderFactory abststrct_data_factory = DbProviderFactories.GetFactory("System.Data.SqlClient");
+            DbProviderFactory factory = DbProviderFactories.GetFactory("System.Data.SqlClient");
 
             // Disposing the connection at the end of this block also releases the reader and
             // command that depend on it.
-            using (DbConnection con = abststrct_data_factory.CreateConnection())
+            using (DbConnection con = factory.CreateConnection())
             {
                 con.ConnectionString = "data source=localhost; " +
                         "initial catalog=SampleDB; " +
                         "Integrated Security=SSPI;";
                 con.Open();
 
-                DbCommand cmd = abststrct_data_factory.CreateCommand();
+                DbCommand cmd = factory.CreateCommand();
                 cmd.CommandText = "SELECT * FROM Customers";
                 cmd.Connection = con;
                 DbDataReader reader = cmd.ExecuteReader();
