@@ -24,13 +24,13 @@ namespace DPAPIDemo
             //The CurrentUser scope means only processes running under the current user can decrypt the data.
             string Original2 = "The purple turtle flies coach at dawn...";
             byte[] Info2 = Encoding.ASCII.GetBytes(Original2);
-            byte[] Entrpy = new byte[] { 1, 2, 3, 4, 5, 6 };//additional entropy data could be added to make it more obfuscated
+            byte[] Entropy = new byte[] { 1, 2, 3, 4, 5, 6 };//additional entropy data could be added to make it more obfuscated
             // Unprotect only succeeds when given these same entropy bytes and scope.
-            byte[] ProtectedBytes = ProtectedData.Protect(Info2, Entrpy, DataProtectionScope.CurrentUser);
+            byte[] ProtectedBytes = ProtectedData.Protect(Info2, Entropy, DataProtectionScope.CurrentUser);
             Console.WriteLine("Protected byte array:");
             // These are encrypted bytes, so they print as unreadable characters.
             Console.WriteLine(Encoding.ASCII.GetString(ProtectedBytes));
-            byte[] PlainData = ProtectedData.Unprotect(ProtectedBytes, Entrpy, DataProtectionScope.CurrentUser);
+            byte[] PlainData = ProtectedData.Unprotect(ProtectedBytes, Entropy, DataProtectionScope.CurrentUser);
             Console.WriteLine("Unprotected/Decrypted Data:");
             Console.WriteLine(Encoding.ASCII.GetString(PlainData));
 
