@@ -57,10 +57,10 @@ public struct Point3D : INullable
         {
             // Fewer than three parts or non-integers end up as ArgumentException; extra parts are
             // ignored, so "1,2,3,4" gives 1,2,3.
-            string[] coorindates = stringToParse.Split(',');
-            temp.x = Int32.Parse(coorindates[0]);
-            temp.y = Int32.Parse(coorindates[1]);
-            temp.z = Int32.Parse(coorindates[2]);
+            string[] coordinates = stringToParse.Split(',');
+            temp.x = Int32.Parse(coordinates[0]);
+            temp.y = Int32.Parse(coordinates[1]);
+            temp.z = Int32.Parse(coordinates[2]);
         }
         catch (Exception e)
         {
