@@ -6,10 +6,9 @@ namespace SharedPropertyDemo
    {
         static void Main(string[] args)
         {
-            // The cast is redundant; the component's shared counter, not this instance, decides
-            // the numbers returned.
+            // The component's shared counter, not this instance, decides the numbers returned.
             SharedPropLib.SharedPropComponent newobj =
-                   (SharedPropLib.SharedPropComponent)new SharedPropLib.SharedPropComponent();
+                   new SharedPropLib.SharedPropComponent();
             for(int i = 0; i < 10; i++)
             {
               Console.WriteLine(newobj.GetNextOrderNumber().ToString());
