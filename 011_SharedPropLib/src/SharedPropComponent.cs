@@ -16,8 +16,8 @@ namespace SharedPropLib
 
 			//Just need some temp variables to use as references for the
 			//CreateProperty and CreatePropertyGroup methods.
-			bool bCreated;
-			bool bCreated2;
+			bool groupExisted;
+			bool propertyExisted;
 
 			// These are passed by ref because, if the Orders group already exists, its current
 			// lock and release modes are written back here instead.
@@ -36,7 +36,7 @@ namespace SharedPropLib
 			"Orders", 
 			ref propertyLockMode, 
 			ref propertyReleaseMode, 
-			out bCreated );
+			out groupExisted );
 
 			//This represents the group that is created above
 			//and it stores our property named OrderNumber.
@@ -44,11 +44,11 @@ namespace SharedPropLib
 
 			//Create our shared property.
 			sharedProperty = sharedPropertyGroup.CreateProperty(
-				"OrderNumber", out bCreated2 );
+				"OrderNumber", out propertyExisted );
 				
-			//Check if our variable is created.
+			//Check if our property existed before.
 			//If not set our value to one.
-			if (bCreated2 == false)
+			if (propertyExisted == false)
 				sharedProperty.Value = 1;
 
 			//Get our next order number.
