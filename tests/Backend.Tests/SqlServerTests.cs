@@ -146,7 +146,7 @@ namespace Backend.Tests
         [Fact]
         public void ExampleRunsPoint3DNameDisplayAndTestProcedure()
         {
-            string output = Harness.Run("041_part/example", "", "3,4,0", "0,0,0");
+            string output = Harness.Run("041_SqlProjectDemo/example", "", "3,4,0", "0,0,0");
             Assert.Contains("Point 3,4,0, distance from 0,0,0: 5", output);
             Assert.Contains("Smith, John Q", output);
             Assert.Contains("Hello World", output);
@@ -156,7 +156,7 @@ namespace Backend.Tests
         public void Point3DParseRefusesAMalformedPoint()
         {
             Assert.Contains("System.ArgumentException: String format is not a valid 3-D point structure",
-                Harness.Run("041_part/example", "", "1,2"));
+                Harness.Run("041_SqlProjectDemo/example", "", "1,2"));
         }
     }
 }
