@@ -21,9 +21,9 @@ namespace HashVerify
 
             // The ASCII bytes must match the bytes that were hashed at signing time, or even the
             // real message will fail verification.
-            byte[] realMessageBytes = hash.ComputeHash(Encoding.ASCII.GetBytes(realMessage));
+            byte[] realMessageHash = hash.ComputeHash(Encoding.ASCII.GetBytes(realMessage));
 
-            byte[] fakeMessageBytes = hash.ComputeHash(Encoding.ASCII.GetBytes(fakeMessage));
+            byte[] fakeMessageHash = hash.ComputeHash(Encoding.ASCII.GetBytes(fakeMessage));
 
             // Read in the signed signature from disk.
             FileStream stream = new FileStream(@"..\..\..\..\signedHash.dat", FileMode.Open);
@@ -49,14 +49,14 @@ namespace HashVerify
             signature.SetHashAlgorithm("SHA1");
 
             // Verify the signature using the hash of the real message. It should still be valid.
-            if (signature.VerifySignature(realMessageBytes, signedHash))
+            if (signature.VerifySignature(realMessageHash, signedHash))
             {
                 Console.WriteLine("The real message is verified as untampered.");
             }
 
             // Verify the signature using the hash of the fake message. Because a different hash has been generated from
             // the message, the signature should not match.
-            if (!signature.VerifySignature(fakeMessageBytes, signedHash))
+            if (!signature.VerifySignature(fakeMessageHash, signedHash))
             {
                 Console.WriteLine("The fake message is verified as fake.");
             }
