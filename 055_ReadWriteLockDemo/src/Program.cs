@@ -24,8 +24,7 @@ namespace ReadWriteLockDemo
             {
                 // All writers start before any reader, so readers often queue behind held writer
                 // locks.
-                Thread thread = new Thread(DoWrite);
-                updateThreads[i] = thread;
+                updateThreads[i] = new Thread(DoWrite);
                 updateThreads[i].Start();
             }
 
@@ -33,8 +32,7 @@ namespace ReadWriteLockDemo
             Thread[] threads = new Thread[40];
             for (int i = 0; i < 40; i++)
             {
-                Thread thread = new Thread(DoRead);
-                threads[i] = thread;
+                threads[i] = new Thread(DoRead);
                 threads[i].Start();
             }
 
